@@ -383,7 +383,7 @@ public class MenuGarageManager : MonoBehaviour
 	{
 		// Every click handler is ignored unless the menu buttons are enabled, which blocks input
 		// during transitions.
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 		
 		// The high-score panel is moved only when the local max score is over 10, so it matches
@@ -403,7 +403,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGaragePlayClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		if (Globals.playerStats.localMaxScore > 10)
@@ -425,6 +425,7 @@ public class MenuGarageManager : MonoBehaviour
 		Globals.selectedPlane.maneuverability = airplanePrefs[Globals.selectedPlane.index].startManeuver;
 		Globals.selectedPlane.planeDamage = airplanePrefs[Globals.selectedPlane.index].startDamage;
 		Globals.selectedPlane.initialSpeed = airplanePrefs[Globals.selectedPlane.index].initialSpeed;
+		Globals.selectedPlane.Reset();
 
 		// The panel is set to None directly, after DeactivateGarageMenu has already moved it out.
 		MenuGlobals.activeGaragePanel = GaragePanel.None;
@@ -440,7 +441,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGarageStoreClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		menuManager.ActivateTransparentBackground();
@@ -452,7 +453,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGarageStoreCloseClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		menuManager.DeactivateTransparentBackground();
@@ -464,7 +465,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGaragePlaneClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		btnGarageTabPlaneBtn.isEnabled = false;
@@ -479,7 +480,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGarageShopClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		btnGarageTabPlaneBtn.isEnabled = true;
@@ -496,7 +497,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGarageFreeCoinsClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		btnGarageTabPlaneBtn.isEnabled = true;
@@ -513,7 +514,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGarageMissionsClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		menuManager.ActivateTransparentBackground();
@@ -525,7 +526,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGarageMissionsCloseClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		menuManager.DeactivateTransparentBackground();
@@ -537,7 +538,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGarageSocialClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		menuManager.ActivateTransparentBackground();
@@ -549,7 +550,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGarageSocialCloseClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		menuManager.DeactivateTransparentBackground();
@@ -561,7 +562,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGaragePlaneHitPointClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 	
 		AirplanePrefs curPrefs = airplanePrefs[Globals.selectedPlane.index];
@@ -596,7 +597,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGaragePlaneArmorClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		AirplanePrefs curPrefs = airplanePrefs[Globals.selectedPlane.index];
@@ -628,7 +629,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGaragePlaneRepairClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 		
 		AirplanePrefs curPrefs = airplanePrefs[Globals.selectedPlane.index];
@@ -662,7 +663,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGaragePlaneFuelClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		AirplanePrefs curPrefs = airplanePrefs[Globals.selectedPlane.index];
@@ -691,7 +692,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGaragePlaneManeuverClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		AirplanePrefs curPrefs = airplanePrefs[Globals.selectedPlane.index];
@@ -720,7 +721,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGaragePlaneDamageClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		AirplanePrefs curPrefs = airplanePrefs[Globals.selectedPlane.index];
@@ -749,7 +750,7 @@ public class MenuGarageManager : MonoBehaviour
 	//===========================================================================
 	public void OnGaragePlaneBuyClicked()
 	{
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.ButtonsEnabled)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 			
 		AirplanePrefs curPrefs = airplanePrefs[Globals.selectedPlane.index];

@@ -300,7 +300,7 @@ public class MenuManager : MonoBehaviour
 
 		if (MenuGlobals.hasRateUsPopupShown == false)
 		{
-			PopupAddManager.ShowPopupAd(PopupAddType.MenuAd);
+			PopupAddManager.ShowPopupAd(PopupAddType.Regular);
 			
 			yield return new WaitForSeconds(1.0f);
 			PopupAddManager.CacheCBInterstitial();

@@ -173,7 +173,7 @@ public class MenuSocialManager : MonoBehaviour {
 	}
 	
 	public void OnFacebookPopupFBLoginRewardClicked() {
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.Normal)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 		
 		MenuGlobals.menuAnimationTimer = 0;
@@ -189,7 +189,7 @@ public class MenuSocialManager : MonoBehaviour {
 	}
 	
 	public void OnFacebookPopupCloseClicked() {
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.Normal)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 		
 		MenuGlobals.menuAnimationTimer = 0;
@@ -220,7 +220,7 @@ public class MenuSocialManager : MonoBehaviour {
 	}
 	
 	public void OnSocialFBInviteClicked() {
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.Normal)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 		
 		MenuGlobals.menuAnimationTimer = 0;
@@ -228,7 +228,7 @@ public class MenuSocialManager : MonoBehaviour {
 	}
 	
 	public void OnSocialFBLoginClicked() {
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.Normal)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 		
 		MenuGlobals.menuAnimationTimer = 0;
@@ -239,7 +239,7 @@ public class MenuSocialManager : MonoBehaviour {
 	}
 	
 	public void OnSocialFBLoginRewardClicked() {
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.Normal)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 		
 		MenuGlobals.menuAnimationTimer = 0;
@@ -250,7 +250,7 @@ public class MenuSocialManager : MonoBehaviour {
 	}
 	
 	public void OnSocialFBLogoutClicked() {
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.Normal)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 		
 		MenuGlobals.menuAnimationTimer = 0;
@@ -308,7 +308,7 @@ public class MenuSocialManager : MonoBehaviour {
 	}
 	
 	public void OnFacebookAwardCloseClicked() {
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.Normal)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 		
 		MenuGlobals.menuAnimationTimer = 0;
@@ -377,7 +377,7 @@ public class MenuSocialManager : MonoBehaviour {
 	}
 	
 	public void OnGooglePlayPopupSignInClicked() {
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.Normal)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 		
 		MenuGlobals.menuAnimationTimer = 0;
@@ -391,7 +391,7 @@ public class MenuSocialManager : MonoBehaviour {
 	}
 	
 	public void OnGooglePlayPopupLaterClicked() {
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.Normal)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 		
 		MenuGlobals.menuAnimationTimer = 0;
@@ -415,7 +415,7 @@ public class MenuSocialManager : MonoBehaviour {
 	}
 	
 	public void OnRateUsPopupLaterClicked() {
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.Normal)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 		
 		MenuGlobals.menuAnimationTimer = 0;
@@ -428,7 +428,7 @@ public class MenuSocialManager : MonoBehaviour {
 	}
 	
 	public void OnRateUsPopupNeverClicked() {
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.Normal)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 		
 		MenuGlobals.menuAnimationTimer = 0;
@@ -442,7 +442,7 @@ public class MenuSocialManager : MonoBehaviour {
 	}
 	
 	public void OnRateUsPopupRateClicked() {
-		if (MenuGlobals.menuButtonMode != MenuButtonMode.Normal)
+		if (MenuGlobals.menuButtonMode != MenuButtonMode.Ready)
 			return;
 		
 		MenuGlobals.menuAnimationTimer = 0;

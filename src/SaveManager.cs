@@ -63,7 +63,7 @@ public class SaveManager
 
         // Graphics quality must be assigned before AdjustGraphicsQuality runs, since that call
         // acts on the global value.
-        Globals.graphicsQuality = (GraphicsQuality)SaveHelper.LoadInt(SaveConstants.graphics, (int)GraphicsQuality.Normal);
+        Globals.graphicsQuality = (GraphicsQuality)SaveHelper.LoadInt(SaveConstants.graphics, (int)GraphicsQuality.Medium);
         Globals.AdjustGraphicsQuality();
 
         Globals.controlSettings.horizontalControllerMode = (ControllerMode)SaveHelper.LoadInt(SaveConstants.horizontalControl, (int)ControllerMode.Static);
@@ -278,9 +278,8 @@ public class SaveManager
         Globals.playerActions.everShownInitialControls = SaveHelper.LoadBool(SaveConstants.everShownInitialControls, false);
 
         Globals.playerActions.everConnectedToFacebook = SaveHelper.LoadBool(SaveConstants.everConnectedToFacebook, false);
-        // Defaults to true, so the Facebook popup counts as dismissed until a saved value says
-        // otherwise.
-        Globals.playerActions.facebookPopupDontShowClicked = SaveHelper.LoadBool(SaveConstants.facebookPopupDontShowClicked, true);
+        // Defaults to false, so a new player sees the Facebook popup until "don't show" is ticked.
+        Globals.playerActions.facebookPopupDontShowClicked = SaveHelper.LoadBool(SaveConstants.facebookPopupDontShowClicked, false);
         Globals.playerActions.lastPlayCountWhenFacebookPopup = SaveHelper.LoadInt(SaveConstants.lastPlayCountWhenFacebookPopup, 0);
 
         Globals.playerActions.everLikedFacebook = SaveHelper.LoadBool(SaveConstants.everLikedFacebook, false);

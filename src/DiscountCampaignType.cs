@@ -1,0 +1,6 @@
+public enum DiscountCampaignType
+{
+	DiscountSet3,
+	DiscountSet4,
+	DiscountSet5
+}

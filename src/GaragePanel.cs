@@ -1,0 +1,7 @@
+public enum GaragePanel
+{
+	None,
+	Plane,
+	Shop,
+	FreeCoins
+}

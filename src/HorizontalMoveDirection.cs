@@ -1,0 +1,6 @@
+public enum HorizontalMoveDirection
+{
+	None,
+	Left,
+	Right
+}

@@ -1,0 +1,5 @@
+public enum MenuButtonMode
+{
+	Ready,
+	Animating
+}

@@ -1,0 +1,6 @@
+public enum MenuState
+{
+	MainMenu,
+	GarageMenu,
+	DifficultyMenu
+}

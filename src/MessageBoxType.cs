@@ -1,0 +1,6 @@
+public enum MessageBoxType
+{
+	Info,
+	Quit,
+	Tutorial
+}

@@ -1,0 +1,5 @@
+public enum PopupAddType
+{
+	Regular,
+	InGameAd
+}

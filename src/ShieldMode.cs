@@ -1,0 +1,8 @@
+public enum ShieldMode
+{
+	NoShield,
+	Invulnerable,
+	AutoPilot,
+	Skull,
+	Drunk
+}

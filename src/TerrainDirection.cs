@@ -1,0 +1,7 @@
+public enum TerrainDirection
+{
+	Straight,
+	Left,
+	Right,
+	Both
+}
