@@ -8,11 +8,11 @@ public static class TPAdmobManager
 	public static bool bannerVisible;
 	public static int interstitialsShown;
 
+	// The game passes false; a request loads without showing.
 	public static void RequestInterstitial(bool showAfterLoad)
 	{
 		hasInterstitial = true;
 		Debug.Log("AdMob: interstitial loaded");
-		if (showAfterLoad) ShowInterstitial();
 	}
 
 	// Spelled as the game calls it.

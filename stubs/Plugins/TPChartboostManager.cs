@@ -12,11 +12,11 @@ public static class TPChartboostManager
 	public static int interstitialsShown;
 	public static int moreAppsShown;
 
-	public static void CacheInterstitial(bool showAfterCache)
+	// The flag tells the first request of a run from later ones; both cache the same way here.
+	public static void CacheInterstitial(bool atStartup)
 	{
 		hasInterstitial = true;
 		Debug.Log("Chartboost: interstitial cached");
-		if (showAfterCache) DisplayAd();
 	}
 
 	public static bool HasCachedInterstitial()
