@@ -55,12 +55,14 @@ public class MissionGUIManager : MonoBehaviour
 		}
 	}
 	
+	// ignoreTimeScale is kept for the caller's signature; the only caller passes false, so the
+	// waits use scaled time.
 	public void HandleCompletedMissions(float delay, bool ignoreTimeScale)
 	{
-		StartCoroutine(ReplaceCompletedMissions(delay, ignoreTimeScale));
+		StartCoroutine(ReplaceCompletedMissions(delay));
 	}
 	
-	private IEnumerator ReplaceCompletedMissions(float delay, bool ignoreTimeScale)
+	private IEnumerator ReplaceCompletedMissions(float delay)
 	{
 		SetButtonsEnabled(false);
 		
@@ -72,16 +74,7 @@ public class MissionGUIManager : MonoBehaviour
 			if (!missionManager.missionList[missionManager.activeMissionList[i]].isCompleted)
 				continue;
 			
-			if (ignoreTimeScale)
-			{
-				float endTime = Time.realtimeSinceStartup + waitTime;
-				while (Time.realtimeSinceStartup < endTime)
-					yield return null;
-			}
-			else
-			{
-				yield return new WaitForSeconds(waitTime);
-			}
+			yield return new WaitForSeconds(waitTime);
 			waitTime = 0.5f;
 			
 			sparklesTrans.position = lblMissions[i].transform.position;

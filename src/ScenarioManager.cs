@@ -11,8 +11,10 @@ public class ScenarioManager : MonoBehaviour
 	private int turnChance = 2;
 
 	private TerrainPoolManager terrainPoolManager;
-	// The two items handed out last: their pieces may still be laid, so they are not reused yet.
-	private List<ScenarioItem> laidItems = new List<ScenarioItem>();
+	// The item handed out last: its piece is still laid, so it is not reused yet. The piece before
+	// it is parked by LandscapeManager before it asks for the next one.
+	private ScenarioItem lastItem;
+	private int stepCount = 0;
 
 	void Awake()
 	{
@@ -30,7 +32,7 @@ public class ScenarioManager : MonoBehaviour
 	{
 		TerrainDirection direction = TerrainDirection.Straight;
 		// LandscapeManager lays the first two pieces straight.
-		if (laidItems.Count >= 2)
+		if (stepCount >= 2)
 		{
 			int roll = Random.Range(0, straightChance + 2 * turnChance);
 			if (roll >= straightChance + turnChance)
@@ -42,15 +44,14 @@ public class ScenarioManager : MonoBehaviour
 		List<int> freeIndexes = new List<int>();
 		for (int i = 0; i < GetTerrainCount(direction); i++)
 		{
-			if (!laidItems.Exists(item => item.direction == direction && item.index == i))
+			if (lastItem == null || lastItem.direction != direction || lastItem.index != i)
 				freeIndexes.Add(i);
 		}
 
 		ScenarioItem nextItem = new ScenarioItem(direction, freeIndexes[Random.Range(0, freeIndexes.Count)]);
 
-		laidItems.Add(nextItem);
-		if (laidItems.Count > 2)
-			laidItems.RemoveAt(0);
+		lastItem = nextItem;
+		stepCount++;
 
 		return nextItem;
 	}

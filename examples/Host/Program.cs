@@ -8,8 +8,8 @@ using UnityEngine;
 
 /// <summary>
 /// Reads one command a line from standard input and prints what changed:
-///   scene menu|flight, frames N, send OBJECT METHOD [ARG], set OBJECT COMPONENT.MEMBER VALUE,
-///   key KEYCODE, mouse down|up|move X Y, show OBJECT, get Type.member.member, get OBJECT COMPONENT.MEMBER
+///   scene menu|flight, frames N, send OBJECT METHOD [ARG], set OBJECT COMPONENT.MEMBER VALUE, set Type.member VALUE,
+///   key KEYCODE, mouse down|up|move X Y (each runs one frame), show OBJECT, get Type.member.member, get OBJECT COMPONENT.MEMBER
 /// Names with spaces go in double quotes. The run ends at the end of input or when the game quits,
 /// saving PlayerPrefs as the engine does on quit.
 /// </summary>
@@ -62,9 +62,10 @@ public static class Program
 			case "set":
 				{
 					object owner;
-					MemberInfo member = Member(words[1], words[2], out owner);
+					MemberInfo member = words.Count > 3 ? Member(words[1], words[2], out owner) : Static(words[1], out owner);
 					Type type = member is FieldInfo ? ((FieldInfo)member).FieldType : ((PropertyInfo)member).PropertyType;
-					object value = type.IsEnum ? Enum.Parse(type, words[3]) : Convert.ChangeType(words[3], type, CultureInfo.InvariantCulture);
+					string text = words[words.Count - 1];
+					object value = type.IsEnum ? Enum.Parse(type, text) : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 					if (member is FieldInfo)
 						((FieldInfo)member).SetValue(owner, value);
 					else
@@ -77,6 +78,7 @@ public static class Program
 				break;
 			case "mouse":
 				Input.SetMouse(words[1] == "down" || (words[1] == "move" && Input.GetMouseButton(0)), Single(words[2]), Single(words[3]));
+				Player.Frame();
 				break;
 			case "show":
 				output.WriteLine(Describe(Find(words[1])));
@@ -167,6 +169,8 @@ public static class Program
 	{
 		string[] parts = path.Split('.');
 		Type type = typeof(Globals).Assembly.GetType(parts[0]) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + parts[0]);
+		if (type == null)
+			throw new ArgumentException("no type " + parts[0]);
 		owner = null;
 		return Walk(ref owner, type, parts, 1);
 	}
@@ -183,8 +187,8 @@ public static class Program
 				type = owner.GetType();
 			}
 			member = (MemberInfo)type.GetField(parts[i], flags) ?? type.GetProperty(parts[i], flags);
-			if (member == null)
-				throw new ArgumentException("no member " + parts[i] + " in " + type.Name);
+			if (member == null || (owner == null && !(member is FieldInfo ? ((FieldInfo)member).IsStatic : ((PropertyInfo)member).GetMethod.IsStatic)))
+				throw new ArgumentException("no static member " + parts[i] + " in " + type.Name);
 		}
 		return member;
 	}

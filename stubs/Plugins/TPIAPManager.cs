@@ -39,5 +39,7 @@ public static class TPIAPManager
 		iapPurchaseNonconsumableSuccessEvent = null;
 		iapPurchaseRestoreEvent = null;
 		lastRequestedProduct = null;
+		starterkitIsAvailable = plane1IsAvailable = plane2IsAvailable = plane3IsAvailable = true;
+		gem3xIsAvailable = coin3xIsAvailable = true;
 	}
 }

@@ -20,6 +20,7 @@ public static class World
 		prefsFile = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".json");
 		PlayerPrefs.filePath = prefsFile;
 		Application.systemLanguage = SystemLanguage.English;
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Localization.instance.currentLanguage = "English";
 
 		Globals.playerStats = new PlayerStats();
