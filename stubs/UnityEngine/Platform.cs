@@ -17,38 +17,26 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
 
 	public static class Input
 	{
-		static bool mouse, mouseDown, mouseUp;
+		static bool mouse;
 		static Vector3 mousePos;
 		static Touch[] touchList = new Touch[0];
 		static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get { return mousePos; } }
 		public static bool GetMouseButton(int button) { return button == 0 && mouse; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
-		public static Touch GetTouch(int index) { return touchList[index]; }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKey(KeyCode key) { return keysDown.Contains(key); }
 
-		/// <summary>Host member: mouse state stays until changed; Down/Up hold for the next frame.</summary>
+		/// <summary>Host member: mouse state stays until changed.</summary>
 		public static void SetMouse(bool pressed, float x, float y)
 		{
-			if (pressed != mouse)
-			{
-				if (pressed)
-					mouseDown = true;
-				else
-					mouseUp = true;
-			}
 			mouse = pressed;
 			mousePos = new Vector3(x, y, 0f);
 		}
@@ -61,7 +49,6 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
-			mouseDown = mouseUp = false;
 			keysDown.Clear();
 		}
 
@@ -94,7 +81,6 @@ namespace UnityEngine
 		/// <summary>Host members: what the game asked for.</summary>
 		public static readonly List<string> openedURLs = new List<string>();
 		public static bool isQuitting { get; internal set; }
-		public static Action quitRequested;
 
 		public static void OpenURL(string url)
 		{
@@ -105,7 +91,6 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			isQuitting = true;
-			quitRequested?.Invoke();
 		}
 
 		internal static void Reset() { isQuitting = false; openedURLs.Clear(); }
@@ -152,20 +137,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Store[key] = value; }
 
 		public static string GetString(string key, string defaultValue = "") => Store.TryGetValue(key, out string v) ? v : defaultValue;
-
-		public static void SetInt(string key, int value) { Store[key] = value.ToString(CultureInfo.InvariantCulture); }
-
-		public static int GetInt(string key, int defaultValue = 0)
-		{
-			return Store.TryGetValue(key, out string v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out int i) ? i : defaultValue;
-		}
-
-		public static void SetFloat(string key, float value) { Store[key] = value.ToString("R", CultureInfo.InvariantCulture); }
-
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			return Store.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-		}
 
 		public static bool HasKey(string key) { return Store.ContainsKey(key); }
 		public static void DeleteKey(string key) { Store.Remove(key); }

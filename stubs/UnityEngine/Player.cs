@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static float time { get { return (float)now; } }
 		public static float realtimeSinceStartup { get { return (float)real; } }
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get; internal set; }
 
 		internal static void Reset()
 		{
@@ -25,7 +24,6 @@ namespace UnityEngine
 			inFixed = false;
 			fixedDeltaTime = 0.02f;
 			timeScale = 1f;
-			frameCount = 0;
 		}
 	}
 
@@ -131,7 +129,6 @@ namespace UnityEngine
 			}
 			finally { inFrame = false; }
 			Input.EndFrame();
-			Time.frameCount++;
 		}
 
 		public static void Reset()
