@@ -64,9 +64,6 @@ public static class TPFacebookManager
 	public static void Reset()
 	{
 		ClearAllEvents();
-		isLoggedIn = false;
-		fbFriendList.Clear();
-		myAvatar = new SocialFriend();
-		fbFriendListFilled = false;
+		Logout();
 	}
 }
