@@ -222,20 +222,11 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// Before the flight scene loads, the selected plane carries the stats that the garage's Play
-	/// loads (OnGaragePlayClicked), and the flight's statistics start from zero.
+	/// The flight scene: it flies Globals.selectedPlane as the garage's Play left it; the flight's
+	/// statistics start from zero.
 	/// </summary>
 	public static void Flight()
 	{
-		AirplanePrefs prefs = planePrefabs[Globals.selectedPlane.index].GetComponent<AirplanePrefs>();
-		Globals.selectedPlane.maxHealth = prefs.startHitPoint;
-		Globals.selectedPlane.currentArmor = prefs.currentArmor;
-		Globals.selectedPlane.maxArmor = prefs.startArmor;
-		Globals.selectedPlane.maxFuel = prefs.startFuel;
-		Globals.selectedPlane.maneuverability = prefs.startManeuver;
-		Globals.selectedPlane.planeDamage = prefs.startDamage;
-		Globals.selectedPlane.initialSpeed = prefs.initialSpeed;
-		Globals.selectedPlane.Reset();
 		Globals.gameStats = new GameStats();
 
 		Player.LoadScene("flight", () =>
@@ -256,8 +247,6 @@ public static class Scenes
 				kamikaze.SetActive(false);
 				kamikazes.Add(kamikaze);
 			}
-
-			Make("PowerUp", null, typeof(Renderer), typeof(PowerUpRotator)).transform.position = new Vector3(0, 10, 150);
 
 			GameObject landscapeManager = Make("Landscape Manager", null, typeof(ScenarioManager), typeof(LandscapeManager), typeof(HandicapHandler), typeof(ItemHandler));
 			landscapeManager.GetComponent<HandicapHandler>().handicaps = kamikazes;

@@ -1,6 +1,6 @@
 // Stand-in for the social sign-in plug-in (sign-in, the player's avatar and friend list,
-// invites), not rebuilt: signing in always succeeds as the local player, and the service knows
-// no friends (test code may add some to fbFriendList).
+// invites), not rebuilt: signing in succeeds as the local player unless the device is offline,
+// when it fails; the service knows no friends (test code may add some to fbFriendList).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -23,6 +23,12 @@ public static class TPFacebookManager
 
 	public static void Login()
 	{
+		if (Application.internetReachability == NetworkReachability.NotReachable)
+		{
+			Debug.Log("Social: sign-in failed, no connection");
+			if (fbLoginFailed != null) fbLoginFailed();
+			return;
+		}
 		isLoggedIn = true;
 		Debug.Log("Social: signed in as the local player");
 		if (fbLoggedIn != null) fbLoggedIn();

@@ -1,5 +1,5 @@
 // Stand-in for the store game-services plug-in (sign-in, leaderboards, achievements), not
-// rebuilt: signing in always succeeds and the screens only log. authFail is raised by test code.
+// rebuilt: signing in succeeds unless the device is offline, when it fails; the screens only log.
 using System;
 using UnityEngine;
 
@@ -12,6 +12,12 @@ public static class TPGameServicesManager
 
 	public static void AuthenticateGooglePlay()
 	{
+		if (Application.internetReachability == NetworkReachability.NotReachable)
+		{
+			Debug.Log("GameServices: sign-in failed, no connection");
+			if (authFail != null) authFail();
+			return;
+		}
 		signedIn = true;
 		Debug.Log("GameServices: signed in");
 		if (authSuccess != null) authSuccess();

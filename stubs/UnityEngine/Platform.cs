@@ -72,7 +72,8 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		/// <summary>Starts as the machine's UI language (from LANG / LC_ALL), as a phone's does.</summary>
+		public static SystemLanguage systemLanguage { get; set; } = DeviceLanguage();
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static bool isPlaying { get { return true; } }
 		public static int targetFrameRate { get; set; } = -1;
@@ -94,6 +95,12 @@ namespace UnityEngine
 		}
 
 		internal static void Reset() { isQuitting = false; openedURLs.Clear(); }
+
+		static SystemLanguage DeviceLanguage()
+		{
+			string name = CultureInfo.GetCultureInfo(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName).EnglishName;
+			return Enum.TryParse(name, out SystemLanguage language) ? language : SystemLanguage.Unknown;
+		}
 	}
 
 	public static class PlayerPrefs

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The flight scene as the host builds it (Scenes.Flight after boot), then frames and pointer input.
+/// The flight scene as the host builds it (Scenes.Flight after the garage's Play), then frames and pointer input.
 /// Random.seed 1 lays a straight third piece.
 /// </summary>
 public class FlightTests
@@ -13,7 +13,7 @@ public class FlightTests
 	[Fact]
 	public void PlaneSpeedsUpBurnsFuelCountsDistanceAndDrivesTheEngineSounds()
 	{
-		World.Boot();
+		World.PlayFromGarage();
 		Scenes.Flight();
 		PlaneMover plane = Plane();
 		AudioManager audio = World.Get<AudioManager>("Audio Manager");
@@ -41,7 +41,7 @@ public class FlightTests
 	[Fact]
 	public void FuelRunsOutThePlaneDiesSlowsAndSinksAndTheLowFuelHintShowsOnce()
 	{
-		World.Boot();
+		World.PlayFromGarage();
 		Scenes.Flight();
 		PlaneMover plane = Plane();
 		AudioManager audio = World.Get<AudioManager>("Audio Manager");
@@ -69,7 +69,7 @@ public class FlightTests
 	[Fact]
 	public void TrackLaysTheNextPieceAheadParksTheOldestAndPutsItemsAndAKamikazeOnIt()
 	{
-		World.Boot();
+		World.PlayFromGarage();
 		Random.seed = 1;
 		Scenes.Flight();
 		LandscapeManager track = World.Get<LandscapeManager>("Landscape Manager");
@@ -100,7 +100,7 @@ public class FlightTests
 	[Fact]
 	public void MouseDragStrafesClimbsAndBanksAndEasesBackOnRelease()
 	{
-		World.Boot();
+		World.PlayFromGarage();
 		Scenes.Flight();
 		PlaneMover plane = Plane();
 		InGameInputManager input = World.Get<InGameInputManager>("Input Manager");
@@ -126,7 +126,7 @@ public class FlightTests
 	[Fact]
 	public void KamikazeMarkersBlinkWhileFarAndItsSoundPlaysOnceAbout1Point3SecondsAway()
 	{
-		World.Boot();
+		World.PlayFromGarage();
 		Random.seed = 1;
 		Scenes.Flight();
 		PlaneMover plane = Plane();
@@ -165,7 +165,7 @@ public class FlightTests
 	[Fact]
 	public void ItemPoolsAreCreatedOnceAndTheNextFlightParksThemAgain()
 	{
-		World.Boot();
+		World.PlayFromGarage();
 		ItemPoolManager items = World.Get<ItemPoolManager>("Main Manager");
 		Random.seed = 1;
 		Scenes.Flight();
@@ -184,16 +184,25 @@ public class FlightTests
 	}
 
 	[Fact]
-	public void PowerUpSpins80DegreesASecondAboutItsZAxis()
+	public void GemsAndPowerUpsFromTheirPoolsStandOnLaidPiecesAndAPlacedPowerUpSpins80DegreesASecond()
 	{
-		World.Boot();
+		World.PlayFromGarage();
+		Random.seed = 1;
 		Scenes.Flight();
-		Transform powerUp = GameObject.Find("PowerUp").transform;
+		Globals.selectedPlane.shieldMode = ShieldMode.AutoPilot;
+		Globals.selectedPlane.currentFuel = 1e6f;
+		LandscapeManager track = World.Get<LandscapeManager>("Landscape Manager");
+		ItemPoolManager items = World.Get<ItemPoolManager>("Main Manager");
+		System.Func<GameObject, bool> onTrack = item => item.activeSelf
+			&& (Vector3.Distance(item.transform.position, track.lastTerrainCenter) < 150f || Vector3.Distance(item.transform.position, track.currentTerrainCenter) < 150f);
+
+		FlyUntil(() => items.gemPool.Any(onTrack) && items.powerUpPool.Concat(items.powerDownPool).Any(onTrack));
+		Transform powerUp = items.powerUpPool.Concat(items.powerDownPool).First(onTrack).transform;
+		float turned = powerUp.eulerAngles.z;
 		Player.Frames(60);
 
-		Assert.Equal(80f, powerUp.eulerAngles.z, 1);
+		Assert.Equal((turned + 80f) % 360f, powerUp.eulerAngles.z, 1);
 		Assert.Equal(0f, powerUp.eulerAngles.x, 1);
-		Assert.Equal(new Vector3(0, 10, 150), powerUp.position);
 	}
 
 	// ---- rules ----
@@ -242,7 +251,7 @@ public class FlightTests
 	[InlineData(TerrainDirection.Right, 1)]
 	public void TurnPieceLeadsAQuarterTurnToItsSide(TerrainDirection direction, int side)
 	{
-		World.Boot();
+		World.PlayFromGarage();
 		Random.seed = 1;
 		Scenes.Flight();
 		Globals.selectedPlane.shieldMode = ShieldMode.AutoPilot;
@@ -278,7 +287,7 @@ public class FlightTests
 	public void TurnSideComesFromTheStrafeSideOrFromThePieceOnAutopilotOrAfterAReset(
 		float strafe, bool autopilot, bool reset, TerrainDirection piece, float centerAhead, float lookX, bool passed)
 	{
-		World.Boot();
+		World.PlayFromGarage();
 		Scenes.Flight();
 		PlaneMover plane = Plane();
 		LandscapeManager track = World.Get<LandscapeManager>("Landscape Manager");
@@ -298,7 +307,7 @@ public class FlightTests
 	[Fact]
 	public void TrackRunsOnThroughRunsOfTurnsWithoutReusingTheLaidPiece()
 	{
-		World.Boot();
+		World.PlayFromGarage();
 		Random.seed = 0;
 		Scenes.Flight();
 		Globals.selectedPlane.shieldMode = ShieldMode.AutoPilot;
@@ -324,7 +333,7 @@ public class FlightTests
 	[Fact]
 	public void TouchDragSteersAndVerticalInvertFlipsTheClimb()
 	{
-		World.Boot();
+		World.PlayFromGarage();
 		Globals.controlSettings.useMouse = false;
 		Globals.controlSettings.verticalInvert = true;
 		Scenes.Flight();

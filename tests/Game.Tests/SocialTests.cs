@@ -31,7 +31,12 @@ public class SocialTests
 	public void FailedLoginIsToldAndPaysNothing()
 	{
 		World.Menu();
-		TPFacebookManager.fbLoginFailed();
+		Application.internetReachability = NetworkReachability.NotReachable;
+		World.Send("OnFacebookPopupCloseClicked");
+		World.Send("OnMainGarageClicked");
+		World.Send("OnGarageSocialClicked");
+		World.Send("OnSocialFBLoginClicked");
+		Assert.False(TPFacebookManager.IsLoggedIn());
 		Assert.Equal("Login failed.", Obj("lblEventDisplayer").GetComponent<UILabel>().text);
 		Assert.Equal(0, Globals.playerStats.totalCoins);
 	}
@@ -157,7 +162,10 @@ public class SocialTests
 		Restart();
 		Assert.True(TPGameServicesManager.IsGameServiceAvailable());
 
-		TPGameServicesManager.authFail();
+		World.Send("OnMainGPSignOutClicked");
+		Application.internetReachability = NetworkReachability.NotReachable;
+		World.Send("OnMainGPSignInClicked");
+		Assert.False(Globals.playerActions.tryToConnectGPGSAtStart);
 		Restart();
 		Assert.False(TPGameServicesManager.IsGameServiceAvailable());
 	}

@@ -69,6 +69,17 @@ public static class World
 		Player.Frames(120);
 	}
 
+	/// <summary>
+	/// The way a player reaches the flight: the menu, the sign-in popup closed, the garage, Play.
+	/// </summary>
+	public static void PlayFromGarage()
+	{
+		Menu();
+		Send("OnFacebookPopupCloseClicked");
+		Send("OnMainGarageClicked");
+		Send("OnGaragePlayClicked");
+	}
+
 	public static void Send(string method, object arg = null)
 	{
 		GameObject menuManager = GameObject.Find("Menu Manager");
