@@ -186,12 +186,7 @@ public class FlightTests
 	[Fact]
 	public void GemsAndPowerUpsFromTheirPoolsStandOnLaidPiecesAndAPlacedPowerUpSpins80DegreesASecond()
 	{
-		World.PlayFromGarage();
-		Random.seed = 1;
-		Scenes.Flight();
-		Globals.selectedPlane.shieldMode = ShieldMode.AutoPilot;
-		Globals.selectedPlane.currentFuel = 1e6f;
-		LandscapeManager track = World.Get<LandscapeManager>("Landscape Manager");
+		LandscapeManager track = AutopilotFlight(1);
 		ItemPoolManager items = World.Get<ItemPoolManager>("Main Manager");
 		System.Func<GameObject, bool> onTrack = item => item.activeSelf
 			&& (Vector3.Distance(item.transform.position, track.lastTerrainCenter) < 150f || Vector3.Distance(item.transform.position, track.currentTerrainCenter) < 150f);
@@ -251,12 +246,7 @@ public class FlightTests
 	[InlineData(TerrainDirection.Right, 1)]
 	public void TurnPieceLeadsAQuarterTurnToItsSide(TerrainDirection direction, int side)
 	{
-		World.PlayFromGarage();
-		Random.seed = 1;
-		Scenes.Flight();
-		Globals.selectedPlane.shieldMode = ShieldMode.AutoPilot;
-		Globals.selectedPlane.currentFuel = 1e6f;
-		LandscapeManager track = World.Get<LandscapeManager>("Landscape Manager");
+		LandscapeManager track = AutopilotFlight(1);
 
 		Vector3 enter = Vector3.zero, heading = Vector3.zero;
 		FlyUntil(() =>
@@ -307,12 +297,7 @@ public class FlightTests
 	[Fact]
 	public void TrackRunsOnThroughRunsOfTurnsWithoutReusingTheLaidPiece()
 	{
-		World.PlayFromGarage();
-		Random.seed = 0;
-		Scenes.Flight();
-		Globals.selectedPlane.shieldMode = ShieldMode.AutoPilot;
-		Globals.selectedPlane.currentFuel = 1e6f;
-		LandscapeManager track = World.Get<LandscapeManager>("Landscape Manager");
+		LandscapeManager track = AutopilotFlight(0);
 
 		int pieces = 0;
 		GameObject last = track.lastTerrain;
@@ -363,6 +348,19 @@ public class FlightTests
 		for (int i = 0; i < 6000 && !done(); i++)
 			Player.Frame();
 		Assert.True(done());
+	}
+
+	/// <summary>
+	/// A flight after the garage's Play on autopilot with fuel to spare: the plane takes every turn.
+	/// </summary>
+	private static LandscapeManager AutopilotFlight(int seed)
+	{
+		World.PlayFromGarage();
+		Random.seed = seed;
+		Scenes.Flight();
+		Globals.selectedPlane.shieldMode = ShieldMode.AutoPilot;
+		Globals.selectedPlane.currentFuel = 1e6f;
+		return World.Get<LandscapeManager>("Landscape Manager");
 	}
 
 	private static PlaneMover Plane()
