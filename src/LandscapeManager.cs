@@ -104,9 +104,10 @@ public class LandscapeManager : MonoBehaviour
             return;
         }
 
-        // Triggers when the plane is within half a piece length of the newest piece's centre,
-        // which keeps one piece laid ahead; the new piece then becomes the newest.
-        if (Vector3.Distance(planeObjTrans.position, lastTerrainCenter) < lastTerrain.renderer.bounds.extents.z)
+        // Triggers when the plane is within half a piece length (the extent along the heading it
+        // is entered by) of the newest piece's centre, which keeps one piece laid ahead; the new
+        // piece then becomes the newest.
+        if (Vector3.Distance(planeObjTrans.position, lastTerrainCenter) < Mathf.Abs(Vector3.Dot(lastTerrain.renderer.bounds.extents, lastTerrainEnterDirection)))
         {
             SetNextTerrain();
         }
@@ -187,12 +188,13 @@ public class LandscapeManager : MonoBehaviour
                 lastTerrain.transform.rotation = Quaternion.Euler(0f, -straightTerrainAngle + 90f, 0f);
 
                 lastTerrainEnterPosition = lastTerrainExitPosition;
-                // A straight piece keeps its heading; its exit is one full length (2 * extents.z)
-                // ahead.
-                lastTerrainExitPosition = lastTerrainExitPosition + lastTerrainExitDirection * 2 * lastTerrain.renderer.bounds.extents.z;
+                // A straight piece keeps its heading; its exit is one full length ahead. The world
+                // bounds turn with the piece, so its half length is the extent along the heading.
+                float straightTerrainHalfLength = Mathf.Abs(Vector3.Dot(lastTerrain.renderer.bounds.extents, lastTerrainExitDirection));
+                lastTerrainExitPosition = lastTerrainExitPosition + lastTerrainExitDirection * 2 * straightTerrainHalfLength;
                 lastTerrainRightDirection = -straightTerrainRightVector;
                 lastTerrainEnterDirection = lastTerrainExitDirection;
-                lastTerrainCenter = lastTerrainExitPosition - lastTerrainExitDirection * lastTerrain.renderer.bounds.extents.z;
+                lastTerrainCenter = lastTerrainExitPosition - lastTerrainExitDirection * straightTerrainHalfLength;
                 break;
 
             case TerrainDirection.Left:
@@ -278,10 +280,11 @@ public class LandscapeManager : MonoBehaviour
                 lastTerrain.transform.rotation = Quaternion.Euler(0f, -bothTerrainAngle + 90f, 0f);
 
                 lastTerrainEnterPosition = lastTerrainExitPosition;
-                lastTerrainExitPosition = lastTerrainExitPosition + lastTerrainExitDirection * 2 * lastTerrain.renderer.bounds.extents.z;
+                float bothTerrainHalfLength = Mathf.Abs(Vector3.Dot(lastTerrain.renderer.bounds.extents, lastTerrainExitDirection));
+                lastTerrainExitPosition = lastTerrainExitPosition + lastTerrainExitDirection * 2 * bothTerrainHalfLength;
                 lastTerrainRightDirection = -bothTerrainRightVector;
                 lastTerrainEnterDirection = lastTerrainExitDirection;
-                lastTerrainCenter = lastTerrainExitPosition - lastTerrainExitDirection * lastTerrain.renderer.bounds.extents.z;
+                lastTerrainCenter = lastTerrainExitPosition - lastTerrainExitDirection * bothTerrainHalfLength;
                 break;
         }
 

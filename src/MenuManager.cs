@@ -806,7 +806,7 @@ public class MenuManager : MonoBehaviour
 			}
 			airplane.rigidbody.collider.enabled = false;
 			
-			Material material = airplane.renderer.sharedMaterial;
+			Material material = airplane.renderer.material;
 			material.shader = alphaShader;
 			airplaneMaterials.Add(material);
 			airplanes.Add(airplane.transform);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Text;
+using System.Globalization;
 
 /// <summary>
 /// Each value is written twice, once through EncryptStr and once through EncryptStrControl, so an
@@ -75,10 +76,10 @@ public class SaveHelper
 	public static void SaveFloat(string key, float value)
 	{
 		string encryptedKey = StringEncryptor.EncryptStr(key);
-		string encryptedValue = StringEncryptor.EncryptStr(value.ToString());
+		string encryptedValue = StringEncryptor.EncryptStr(value.ToString(CultureInfo.InvariantCulture));
 		
 		string encryptedKeyControl = StringEncryptor.EncryptStrControl(key);
-		string encryptedValueControl = StringEncryptor.EncryptStrControl(value.ToString());
+		string encryptedValueControl = StringEncryptor.EncryptStrControl(value.ToString(CultureInfo.InvariantCulture));
 		
 		PlayerPrefs.SetString(encryptedKey, encryptedValue);
 		PlayerPrefs.SetString(encryptedKeyControl, encryptedValueControl);
@@ -126,7 +127,7 @@ public class SaveHelper
 			return defaultValue;
 
 		float value;
-		if(float.TryParse(StringEncryptor.DecryptStr(PlayerPrefs.GetString(StringEncryptor.EncryptStr(key))), out value))
+		if(float.TryParse(StringEncryptor.DecryptStr(PlayerPrefs.GetString(StringEncryptor.EncryptStr(key))), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
 			return value;
 		else
 			return defaultValue;

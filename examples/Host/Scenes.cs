@@ -81,9 +81,10 @@ public static class Scenes
 			items.backRedPrefab = Prefab("BackRed", itemSize);
 			items.backGreenPrefab = Prefab("BackGreen", itemSize);
 
-			// Straight pieces are 300 long; turn pieces are 300 x 300 squares.
+			// Straight pieces are 300 long along their own x axis, which the pool's quarter turn
+			// lays along z; turn pieces are 300 x 300 squares.
 			TerrainPoolManager terrains = mainManager.GetComponent<TerrainPoolManager>();
-			Vector3 straightSize = new Vector3(40, 2, 300);
+			Vector3 straightSize = new Vector3(300, 2, 40);
 			Vector3 turnSize = new Vector3(300, 2, 300);
 			terrains.goStraightPrefabs = new List<GameObject> { Prefab("Straight0", straightSize), Prefab("Straight1", straightSize), Prefab("Straight2", straightSize) };
 			terrains.turnLeftPrefabs = new List<GameObject> { Prefab("Left0", turnSize), Prefab("Left1", turnSize) };

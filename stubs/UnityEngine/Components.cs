@@ -174,15 +174,39 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		[SerializeField] Material mat = new Material();
+		bool ownMaterial;
 
 		[field: SerializeField] public bool enabled { get; set; } = true;
-		/// <summary>Host member: the size reported by bounds.</summary>
+		/// <summary>Host member: the object's own size, before its rotation.</summary>
 		[field: SerializeField] public Vector3 boundsSize { get; set; }
 
-		public Bounds bounds { get { return new Bounds(transform.position, boundsSize); } }
+		/// <summary>As the engine's: a box in world axes, so it turns with the object.</summary>
+		public Bounds bounds
+		{
+			get
+			{
+				Quaternion r = transform.rotation;
+				Vector3 x = r * new Vector3(boundsSize.x, 0, 0), y = r * new Vector3(0, boundsSize.y, 0), z = r * new Vector3(0, 0, boundsSize.z);
+				return new Bounds(transform.position, new Vector3(Span(x.x, y.x, z.x), Span(x.y, y.y, z.y), Span(x.z, y.z, z.z)));
+			}
+		}
 
-		public Material material { get { return mat; } set { mat = value; } }
-		public Material sharedMaterial { get { return material; } set { mat = value; } }
+		/// <summary>Rounded to 1/1000 so that quarter turns give the plain sizes.</summary>
+		static float Span(float a, float b, float c) => (float)Math.Round(Math.Abs(a) + Math.Abs(b) + Math.Abs(c), 3);
+
+		/// <summary>As the engine's: the first read gives this renderer its own copy of the shared material.</summary>
+		public Material material
+		{
+			get
+			{
+				if (!ownMaterial)
+					mat = new Material(mat);
+				ownMaterial = true;
+				return mat;
+			}
+			set { mat = value; ownMaterial = true; }
+		}
+		public Material sharedMaterial { get { return mat; } set { mat = value; } }
 	}
 
 	public class Rigidbody : Component
@@ -236,6 +260,7 @@ namespace UnityEngine
 
 		public Material() { }
 		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source) { shader = source.shader; colors = new Dictionary<string, Color>(source.colors); name = source.name; }
 
 		public Shader shader { get; set; }
 

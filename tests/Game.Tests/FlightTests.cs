@@ -265,6 +265,16 @@ public class FlightTests
 		Near(enter + heading * 150f, track.lastTerrainCenter);
 		Near(right * side, track.lastTerrainExitDirection);
 		Near(enter + heading * 150f + right * side * 150f, track.lastTerrainExitPosition);
+
+		// A straight piece laid across x after the turn is still one length long, and the next
+		// piece is laid as the plane enters it.
+		FlyUntil(() => track.lastTerrainDirection == TerrainDirection.Straight && track.lastTerrainEnterDirection.z == 0f);
+		GameObject straight = track.lastTerrain;
+		Vector3 center = track.lastTerrainEnterPosition + track.lastTerrainEnterDirection * 150f;
+		Near(center, track.lastTerrainCenter);
+		Near(center + track.lastTerrainEnterDirection * 150f, track.lastTerrainExitPosition);
+		FlyUntil(() => track.currentTerrain == straight);
+		Assert.True(Vector3.Distance(Plane().transform.position, center) > 100f);
 	}
 
 	[Theory]

@@ -17,6 +17,8 @@ public class MenuTests
 		Assert.True(Plane(0).transform.FindChild("Trail1").gameObject.activeSelf);
 		Assert.Equal("Custom/CustomVertexlitAlpha", Plane(1).renderer.sharedMaterial.shader.name);
 		Assert.False(Plane(1).transform.FindChild("Trail1").gameObject.activeSelf);
+		// The fading changes the carousel copies' own materials, not the prefab's that the flight uses.
+		Assert.Null(Scenes.planePrefabs[1].renderer.sharedMaterial.shader);
 		Assert.Equal(Vector3.zero, Obj("panelMainBottom").transform.localPosition);
 		Assert.True(Button("btnMainMoreGames").isEnabled);
 		Assert.True(TPAdmobManager.bannerVisible);

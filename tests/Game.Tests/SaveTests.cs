@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +24,14 @@ public class SaveTests
 		Assert.Equal(time, DateTime.FromBinary(Convert.ToInt64(SaveHelper.LoadString("d", "0"))));
 		// The stored names are not the plain key.
 		Assert.False(PlayerPrefs.HasKey("i"));
+
+		// A float saved where the decimal mark is a comma loads the same after the locale changes.
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		SaveHelper.SaveFloat("f", 0.25f);
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		Assert.Equal(0.25f, SaveHelper.LoadFloat("f", 0f));
+		CultureInfo.CurrentCulture = culture;
 	}
 
 	[Fact]
