@@ -26,10 +26,12 @@ public class SaveTests
 		Assert.False(PlayerPrefs.HasKey("i"));
 
 		// A float saved where the decimal mark is a comma loads the same after the locale changes.
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		CultureInfo culture = CultureInfo.CurrentCulture, comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
 		SaveHelper.SaveFloat("f", 0.25f);
-		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Assert.Equal(0.25f, SaveHelper.LoadFloat("f", 0f));
 		CultureInfo.CurrentCulture = culture;
 	}
