@@ -32,7 +32,7 @@ public class MenuManager : MonoBehaviour
 	private UIButton btnMainAchievements;
 	private GameObject btnMainGPSignIn;
 	private GameObject btnMainGPSignOut;
-	private bool oldGPSingIn = false;
+	private bool oldGPSignIn = false;
 	private float gpSignInCheckTimer = 0.0f;
 	private MenuState oldMenuState;
 	
@@ -181,14 +181,9 @@ public class MenuManager : MonoBehaviour
 		
 		lblStarterKitBuy = GameObject.Find("lblStarterKitBuy").GetComponent<UILabel>();
 		
-		bool supportImmersive = false;
-		if (ImmersiveMode.SupportsImmersive())
-		{
-			supportImmersive = true;
-		}
 		// Without immersive support both checkboxes are hidden and the controls button is moved to
 		// world x = 0 to take the centre.
-		if (supportImmersive)
+		if (ImmersiveMode.SupportsImmersive())
 		{
 			if (Globals.isImmersiveModeOn)
 			{
@@ -468,8 +463,8 @@ public class MenuManager : MonoBehaviour
 		// Animation timing uses real time rather than Time.deltaTime, so menu fades and button
 		// readiness still advance when timeScale is 0. lastRealTime is refreshed at the end of
 		// Update.
-		float motherRealTime2 = Time.realtimeSinceStartup;
-		float realtimeDelta = motherRealTime2 - lastRealTime;
+		float realTime = Time.realtimeSinceStartup;
+		float realtimeDelta = realTime - lastRealTime;
 		MenuGlobals.menuAnimationTimer += realtimeDelta;
 		
 		// Check whether buttons are ready
@@ -699,10 +694,10 @@ public class MenuManager : MonoBehaviour
 		// AwakeButtons set the signed-out look to match the initial false.
 		if (gpSignInCheckTimer > 1.0f)
 		{
-			bool newGPSingIn = TPGameServicesManager.IsGameServiceAvailable();
-			if (newGPSingIn != oldGPSingIn)
+			bool newGPSignIn = TPGameServicesManager.IsGameServiceAvailable();
+			if (newGPSignIn != oldGPSignIn)
 			{
-				if (newGPSingIn)
+				if (newGPSignIn)
 				{
 					btnMainGPSignIn.SetActive(false);
 					btnMainGPSignOut.SetActive(true);
@@ -716,7 +711,7 @@ public class MenuManager : MonoBehaviour
 					btnMainLeaderboard.isEnabled = false;
 					btnMainAchievements.isEnabled = false;
 				}
-				oldGPSingIn = newGPSingIn;
+				oldGPSignIn = newGPSignIn;
 			}
 			
 			gpSignInCheckTimer = 0.0f;
@@ -832,7 +827,7 @@ public class MenuManager : MonoBehaviour
 		btnMainGPSignIn = GameObject.Find("btnMainGPSignIn");
 		btnMainGPSignOut = GameObject.Find("btnMainGPSignOut");
 		btnMainGPSignOut.SetActive(false);
-		oldGPSingIn = false;
+		oldGPSignIn = false;
 		
 		// Settings
 		sldSettingsMusic = GameObject.Find("sldSettingsMusic");
