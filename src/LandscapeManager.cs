@@ -166,11 +166,11 @@ public class LandscapeManager : MonoBehaviour
 
                 // Cross of exit direction with up gives the horizontal vector to the left of
                 // travel in Unity's left-handed axes; for exit (0,0,1) it is (-1,0,0).
-                Vector3 straightTerrainRightVector = Vector3.Cross(lastTerrainExitDirection, upVector).normalized;
+                Vector3 straightTerrainLeftVector = Vector3.Cross(lastTerrainExitDirection, upVector).normalized;
 
                 // The pivot is placed half a width to that side of the previous exit, matching the
                 // -extents.x offset used in Awake.
-                lastTerrain.transform.position = lastTerrainExitPosition + straightTerrainRightVector * lastTerrain.renderer.bounds.extents.x;
+                lastTerrain.transform.position = lastTerrainExitPosition + straightTerrainLeftVector * lastTerrain.renderer.bounds.extents.x;
 
                 float straightTerrainAngle = Vector3.Angle(forwardVector, lastTerrainExitDirection);
                 // Vector3.Angle is unsigned, so headings of +x and -x both give 90; the cross
@@ -192,7 +192,7 @@ public class LandscapeManager : MonoBehaviour
                 // bounds turn with the piece, so its half length is the extent along the heading.
                 float straightTerrainHalfLength = Mathf.Abs(Vector3.Dot(lastTerrain.renderer.bounds.extents, lastTerrainExitDirection));
                 lastTerrainExitPosition = lastTerrainExitPosition + lastTerrainExitDirection * 2 * straightTerrainHalfLength;
-                lastTerrainRightDirection = -straightTerrainRightVector;
+                lastTerrainRightDirection = -straightTerrainLeftVector;
                 lastTerrainEnterDirection = lastTerrainExitDirection;
                 lastTerrainCenter = lastTerrainExitPosition - lastTerrainExitDirection * straightTerrainHalfLength;
                 break;
@@ -201,9 +201,9 @@ public class LandscapeManager : MonoBehaviour
                 lastTerrainDirection = TerrainDirection.Left;
                 lastTerrain = GetTerrainFromScenarioItem(nextTerrain);
 
-                Vector3 leftTerrainRightVector = Vector3.Cross(lastTerrainExitDirection, upVector).normalized;
+                Vector3 leftTerrainLeftVector = Vector3.Cross(lastTerrainExitDirection, upVector).normalized;
 
-                lastTerrain.transform.position = lastTerrainExitPosition + leftTerrainRightVector * lastTerrain.renderer.bounds.extents.x;
+                lastTerrain.transform.position = lastTerrainExitPosition + leftTerrainLeftVector * lastTerrain.renderer.bounds.extents.x;
 
                 float leftTerrainAngle = Vector3.Angle(forwardVector, lastTerrainExitDirection);
                 if (leftTerrainAngle > 89.0f && leftTerrainAngle < 91.0f)
@@ -218,12 +218,12 @@ public class LandscapeManager : MonoBehaviour
 
                 lastTerrainEnterPosition = lastTerrainExitPosition;
                 // A left piece exits half a length ahead and half a width to the left, and the
-                // heading becomes leftTerrainRightVector, a 90-degree turn to the left.
+                // heading becomes leftTerrainLeftVector, a 90-degree turn to the left.
                 lastTerrainExitPosition = lastTerrainExitPosition + lastTerrainExitDirection * lastTerrain.renderer.bounds.extents.z
-                                                                  + leftTerrainRightVector * lastTerrain.renderer.bounds.extents.x;
+                                                                  + leftTerrainLeftVector * lastTerrain.renderer.bounds.extents.x;
                 lastTerrainRightDirection = lastTerrainExitDirection;
                 lastTerrainEnterDirection = lastTerrainExitDirection;
-                lastTerrainExitDirection = leftTerrainRightVector;
+                lastTerrainExitDirection = leftTerrainLeftVector;
                 // For turning pieces the centre is measured back along the new exit direction by
                 // extents.x, not extents.z.
                 lastTerrainCenter = lastTerrainExitPosition - lastTerrainExitDirection * lastTerrain.renderer.bounds.extents.x;
@@ -233,9 +233,9 @@ public class LandscapeManager : MonoBehaviour
                 lastTerrainDirection = TerrainDirection.Right;
                 lastTerrain = GetTerrainFromScenarioItem(nextTerrain);
 
-                Vector3 rightTerrainRightVector = Vector3.Cross(lastTerrainExitDirection, upVector).normalized;
+                Vector3 rightTerrainLeftVector = Vector3.Cross(lastTerrainExitDirection, upVector).normalized;
 
-                lastTerrain.transform.position = lastTerrainExitPosition + rightTerrainRightVector * lastTerrain.renderer.bounds.extents.x;
+                lastTerrain.transform.position = lastTerrainExitPosition + rightTerrainLeftVector * lastTerrain.renderer.bounds.extents.x;
 
                 float rightTerrainAngle = Vector3.Angle(forwardVector, lastTerrainExitDirection);
                 if (rightTerrainAngle > 89.0f && rightTerrainAngle < 91.0f)
@@ -252,10 +252,10 @@ public class LandscapeManager : MonoBehaviour
                 // Mirrors the left case: the width offset is subtracted and the new heading is the
                 // negated vector, a turn to the right.
                 lastTerrainExitPosition = lastTerrainExitPosition + lastTerrainExitDirection * lastTerrain.renderer.bounds.extents.z
-                                                                  - rightTerrainRightVector * lastTerrain.renderer.bounds.extents.x;
+                                                                  - rightTerrainLeftVector * lastTerrain.renderer.bounds.extents.x;
                 lastTerrainRightDirection = -lastTerrainExitDirection;
                 lastTerrainEnterDirection = lastTerrainExitDirection;
-                lastTerrainExitDirection = -rightTerrainRightVector;
+                lastTerrainExitDirection = -rightTerrainLeftVector;
                 lastTerrainCenter = lastTerrainExitPosition - lastTerrainExitDirection * lastTerrain.renderer.bounds.extents.x;
                 break;
 
@@ -264,9 +264,9 @@ public class LandscapeManager : MonoBehaviour
                 lastTerrainDirection = TerrainDirection.Straight;
                 lastTerrain = GetTerrainFromScenarioItem(nextTerrain);
 
-                Vector3 bothTerrainRightVector = Vector3.Cross(lastTerrainExitDirection, upVector).normalized;
+                Vector3 bothTerrainLeftVector = Vector3.Cross(lastTerrainExitDirection, upVector).normalized;
 
-                lastTerrain.transform.position = lastTerrainExitPosition + bothTerrainRightVector * lastTerrain.renderer.bounds.extents.x;
+                lastTerrain.transform.position = lastTerrainExitPosition + bothTerrainLeftVector * lastTerrain.renderer.bounds.extents.x;
 
                 float bothTerrainAngle = Vector3.Angle(forwardVector, lastTerrainExitDirection);
                 if (bothTerrainAngle > 89.0f && bothTerrainAngle < 91.0f)
@@ -282,7 +282,7 @@ public class LandscapeManager : MonoBehaviour
                 lastTerrainEnterPosition = lastTerrainExitPosition;
                 float bothTerrainHalfLength = Mathf.Abs(Vector3.Dot(lastTerrain.renderer.bounds.extents, lastTerrainExitDirection));
                 lastTerrainExitPosition = lastTerrainExitPosition + lastTerrainExitDirection * 2 * bothTerrainHalfLength;
-                lastTerrainRightDirection = -bothTerrainRightVector;
+                lastTerrainRightDirection = -bothTerrainLeftVector;
                 lastTerrainEnterDirection = lastTerrainExitDirection;
                 lastTerrainCenter = lastTerrainExitPosition - lastTerrainExitDirection * bothTerrainHalfLength;
                 break;
