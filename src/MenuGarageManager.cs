@@ -939,9 +939,9 @@ public class MenuGarageManager : MonoBehaviour
 		// The wider of the two amounts sets the background width. Each digit past the third adds
 		// 16, so 12345 coins gives 220 + 2 * 16 = 252.
 		int longer = Globals.playerStats.totalCoins > Globals.playerStats.totalGems ? Globals.playerStats.totalCoins : Globals.playerStats.totalGems;
-		int sum = Mathf.Max(0, longer.ToString().Length - 3);
+		int extraDigits = Mathf.Max(0, longer.ToString().Length - 3);
 		
-		bckGarageMoney.width = 220 + (sum * 16);
+		bckGarageMoney.width = 220 + (extraDigits * 16);
 	}
 	
 	//===========================================================================

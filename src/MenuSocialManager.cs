@@ -340,11 +340,11 @@ public class MenuSocialManager : MonoBehaviour {
 		
 		// This will be useful when there's only one friend, so we'll put that one lower in the list.
 		for (int i = 0; i < targetScoreList.Count; i++) {
-			int tempIndex = targetScoreList.Count - i - 1;
+			int rowIndex = targetScoreList.Count - i - 1;
 			GameObject newFriend = (GameObject)(Instantiate(panelSocialFriendPrefab));
 			Transform moveItemTransform = newFriend.transform;
 			moveItemTransform.parent = panelSocialHighScoresTrans;
-			moveItemTransform.localPosition = new Vector3(300, 165 - (100 * tempIndex), 0f);
+			moveItemTransform.localPosition = new Vector3(300, 165 - (100 * rowIndex), 0f);
 			moveItemTransform.localScale = new Vector3(1f, 1f, 1f);
 			
 			moveItemTransform.FindChild("lblSocialFriendName").GetComponent<UILabel>().text = targetScoreList[i].Name;

@@ -116,7 +116,7 @@ public class PlaneMover : MonoBehaviour
 		}		
 
 		// ------------------------------------------------------------------------------------------
-		// 								Speed -0110011~
+		// 								Speed
 		// ------------------------------------------------------------------------------------------
 		
 		if(horizontalMoveDirection == HorizontalMoveDirection.None)
